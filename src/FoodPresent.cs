@@ -41,7 +41,7 @@ public class FoodPresent : MonoBehaviour {
 		OldPosition[0] 	= TextTop.transform.position;
 		OldPosition[1] 	= TextBottom.transform.position;
 		OldPosition[2] 	= obj_Foodpicture.transform.position;
-		OldPosition[3] 	= obj_TextFood.transform.position;
+		OldPosition[3] 	= ShowFoodName.transform.position;
 		OldPosition[4] 	= Btn_Change.transform.position;
 		OldPosition[5] 	= Btn_Select.transform.position;
 
