@@ -64,8 +64,7 @@ public class GameTests
 	public void AuntieGreetsOneCharacterAtATime()
 	{
 		Program.Begin();
-		Engine.Wait(1.52f);
-		Engine.Wait(0.58f);
+		Engine.Wait(2.1f);
 		Assert.Equal("", Text());
 		Engine.Step();
 		Assert.Equal(Rows()[0, 0].Substring(0, 1), Text());
