@@ -117,9 +117,10 @@ public class FoodPresent : MonoBehaviour {
 	public void Button_Check (bool select) {
 		if(select)
 		{
-			// The banner view is not part of the scene, so it is hidden before build index 1
-			// loads.
+			// The banner view is not part of the scene, so it is hidden and released before build
+			// index 1 loads.
 			bannerAd.Hide();
+			bannerAd.Destroy();
 			Application.LoadLevel(1);
 		}
 		else

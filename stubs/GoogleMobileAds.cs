@@ -37,5 +37,11 @@ namespace GoogleMobileAds.Api
 			shown = false;
 			Engine.Say(text + " hidden");
 		}
+
+		public void Destroy()
+		{
+			shown = false;
+			Engine.Say(text + " destroyed");
+		}
 	}
 }

@@ -182,11 +182,12 @@ public class GameTests
 	}
 
 	[Fact]
-	public void BtnSelectHidesTheBannerAndTheAuntieGreetsAgain()
+	public void BtnSelectHidesAndReleasesTheBannerAndTheAuntieGreetsAgain()
 	{
 		Dishes();
 		Tap("Btn_Select");
-		Assert.EndsWith(" hidden", Engine.log[Engine.log.Count - 2].text);
+		Assert.EndsWith(" hidden", Engine.log[Engine.log.Count - 3].text);
+		Assert.EndsWith(" destroyed", Engine.log[Engine.log.Count - 2].text);
 		Assert.Equal("load Main Sence", Engine.log.Last().text);
 		Engine.Wait(3);
 		Assert.Equal(Rows()[0, 0], Text());
