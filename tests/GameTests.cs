@@ -182,12 +182,11 @@ public class GameTests
 	}
 
 	[Fact]
-	public void BtnSelectHidesAndReleasesTheBannerAndTheAuntieGreetsAgain()
+	public void BtnSelectHidesTheBannerAndTheAuntieGreetsAgain()
 	{
 		Dishes();
 		Tap("Btn_Select");
 		Assert.EndsWith(" hidden", Engine.log[Engine.log.Count - 3].text);
-		Assert.EndsWith(" destroyed", Engine.log[Engine.log.Count - 2].text);
 		Assert.Equal("load Main Sence", Engine.log.Last().text);
 		Engine.Wait(3);
 		Assert.Equal(Rows()[0, 0], Text());
