@@ -23,10 +23,6 @@ public class FoodPresent : MonoBehaviour {
 
 	void Start () {
 
-		GameObject cam = GameObject.Find("Main Camera");
-		FoodPresent fp = cam.GetComponent<FoodPresent>();
-
-
 		TextTop 		= GameObject.Find("Text1");
 		TextBottom 		= GameObject.Find("Text2");
 		obj_Foodpicture = GameObject.Find("FoodPicture");
