@@ -124,7 +124,6 @@ public class MainSence : MonoBehaviour {
 		int CountDialog = 0;
 		DialogComplete = false;
 
-		CountDialog = 0;
 		// This walks columns 0 to 3. DialogComplete turns true only on an empty cell, so each row
 		// needs one.
 		while (CountDialog <= DialogMans.GetUpperBound(1)) 
